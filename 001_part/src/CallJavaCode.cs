@@ -8,7 +8,7 @@ using UnityEngine;
 public class CallJavaCode : MonoBehaviour
 {
 
-    public static CallJavaCode Instance;
+    public static CallJavaCode m;
 
 
     public CallJavaCode()
@@ -18,9 +18,9 @@ public class CallJavaCode : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        // Instance is set in Start, not Awake, so a script that reads it in its own Awake, or
+        // m is set in Start, not Awake, so a script that reads it in its own Awake, or
         // before this Start has run, gets null.
-        Instance = this;
+        m = this;
     }
 
     public string getSaveFilename()

@@ -4,9 +4,9 @@ using UnityEngine;
 /// Each call loads its clip from Resources again. The GameObject needs an AudioSource, or g.audio
 /// is null.
 /// </summary>
-public class SoundEffects
+public class se
 {
-    public SoundEffects()
+    public se()
     {
     }
     public static void moveSound(GameObject g)

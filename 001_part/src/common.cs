@@ -10,8 +10,8 @@ public class common
     public common()
     {
     }
-    public static int DefaultWidth = 800;
-    public static int DefaultHeight = 480;
+    public static int defW = 800;
+    public static int defH = 480;
 
     public static float displayScale = 1.0F;
 
@@ -62,10 +62,10 @@ public class common
         mc.scaleX = displayScale;
         mc.scaleY = displayScale;
         // Centres the 800x480 stage. On a 1280x800 screen the scale is 1.6, so x = 640 - 400*1.6 =
-        // 0 and y = 400 - 240*1.6 = 16. DefaultWidth / 2 is integer division, which is exact for
+        // 0 and y = 400 - 240*1.6 = 16. defW / 2 is integer division, which is exact for
         // 800 and 480.
-        mc.x = Screen.width / 2 - DefaultWidth / 2 * displayScale;
-        mc.y = Screen.height / 2 - DefaultHeight / 2 * displayScale;
+        mc.x = Screen.width / 2 - defW / 2 * displayScale;
+        mc.y = Screen.height / 2 - defH / 2 * displayScale;
     }
 
     /// <summary>
@@ -89,8 +89,8 @@ public class common
         int h = Screen.height;
 
         //calcurate stage scale
-        float sx = ((float)w / DefaultWidth);
-        float sy = ((float)h / DefaultHeight);
+        float sx = ((float)w / defW);
+        float sy = ((float)h / defH);
 
         // Uses the smaller axis ratio so the whole stage fits on screen, leaving bars on the other
         // axis.
