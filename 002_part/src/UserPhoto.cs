@@ -114,7 +114,7 @@ public class UserPhoto : MonoBehaviour {
 		flagTake = true;
 		// Mode 1 makes Update poll for this file, and flagTake hides the buttons until save runs.
 		Application.CaptureScreenshot("temp.png");
-		filepath = "/sdcard/Android/data/jp.co.fennovia.tspaa.ana/files/temp.png";
+		filepath = Application.persistentDataPath + "/temp.png";
 		mode = 1;
 	}
 	
