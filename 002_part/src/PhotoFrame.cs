@@ -107,14 +107,14 @@ public class PhotoFrame : MonoBehaviour
 		// Moving to mode 2 right away stops a repeated OnGUI call from capturing twice.
 		mode = 2;
 
-		CallJavaCode.m.makeDir("/sdcard/Android/data/jp.co.fennovia.tspaa.kumo/soratabi/");
+		CallJavaCode.m.makeDir(Application.persistentDataPath + "/../soratabi/");
 		string filename = CallJavaCode.m.getSaveFilename();	
 		
 		// The screenshot path is relative to Unity's persistent data folder and resolves to the
 		// soratabi directory created above.
 		Application.CaptureScreenshot("../soratabi/" + filename);
 		
-		filepath = "/sdcard/Android/data/jp.co.fennovia.tspaa.kumo/soratabi/" + filename;
+		filepath = Application.persistentDataPath + "/../soratabi/" + filename;
 		
 		CallJavaCode.m.updateGallery(filepath);
 		
