@@ -137,4 +137,22 @@ public class AlbumTests : Play
         Do("tap 350 100");
         Assert.Equal("00_top", Scene);
     }
+
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void PhotoFromTheBoardShowsInTheSpecialFrameThenPassesTheTurn(bool shoot)
+    {
+        common.scene_from = common.SCENE_TOUCH;
+        Start("02_game", "wait 260", "click nextBtn", "click photoBtn");
+        Assert.Equal("03_photoframe", Scene);
+        Assert.Equal("frame/frame_L_02", Texture("frame"));
+        Do(shoot ? Shutter : Back, "wait 10");
+        Assert.Equal("02_game", Scene);
+        Assert.Equal(shoot, Show().Contains("clip SpecialPhoto"));
+        Assert.Equal(shoot, Show().Contains("object photoPreview texture photo 800x480"));
+        if (shoot) Do("click nextBtn");
+        Assert.False(GameObject.Find("GameController").GetComponent<GameController>().turn1p);
+        Assert.Null(GameObject.Find("photoPreview"));
+    }
 }
