@@ -6,17 +6,6 @@ namespace GameHost
 {
     public static partial class Scenes
     {
-        /// <summary>A board piece as in 02_game: Player with Cap and Plane clips and a Face.</summary>
-        static GameObject Piece(string name, GameObject goal)
-        {
-            GameObject go = new GameObject(name);
-            Child("Cap", go.transform).AddComponent<MovieClipBehaviour>();
-            Child("Plane", go.transform).AddComponent<MovieClipBehaviour>();
-            Quad("Face", go.transform);
-            go.AddComponent<Player>().goal = goal;
-            return go;
-        }
-
         static GameObject Page(string name, Transform parent = null)
         {
             GameObject go = Quad(name, parent);
@@ -28,7 +17,8 @@ namespace GameHost
         static void Clear()
         {
             GameObject goal = new GameObject("Koma34");
-            GameObject p1 = Piece("Player1", goal), p2 = Piece("Player2", goal);
+            GameObject p1 = Piece("Player1", true), p2 = Piece("Player2", true);
+            p1.AddComponent<Player>().goal = p2.AddComponent<Player>().goal = goal;
             GameObject mc = new GameObject("GoalBg");
             mc.AddComponent<MovieClipBehaviour>();
             ClearStage s = Script<ClearStage>("ClearStage");
