@@ -50,7 +50,7 @@ namespace UnityEngine
         public int height { get; protected set; }
     }
 
-    public enum TextureFormat { ARGB32, RGBA32, RGB24 }
+    public enum TextureFormat { ARGB32 }
 
     /// <summary>RGBA pixels, row 0 at the bottom as in Unity.</summary>
     public class Texture2D : Texture

@@ -208,7 +208,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -275,8 +275,6 @@ namespace UnityEngine
             float pitch = -Mathf.Atan2(d.y, (float)Math.Sqrt(d.x * d.x + d.z * d.z)) * 180f / Mathf.PI;
             euler = new Vector3(pitch, yaw, 0);
         }
-
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
         internal override Component CloneFor(GameObject owner) { return owner.transform; }
     }

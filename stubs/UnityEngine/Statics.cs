@@ -65,9 +65,9 @@ namespace UnityEngine
         public static float deltaTime { get { return 1f / 60f; } }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
-    public enum KeyCode { None, Escape, Return, Space, Menu }
+    public enum KeyCode { None, Escape }
 
     public struct Touch
     {

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class CameraDevice
 {
-    public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_TRIGGERAUTO, FOCUS_MODE_CONTINUOUSAUTO, FOCUS_MODE_INFINITY, FOCUS_MODE_MACRO }
+    public enum FocusMode { FOCUS_MODE_NORMAL, FOCUS_MODE_TRIGGERAUTO }
 
     public static readonly CameraDevice Instance = new CameraDevice();
 
@@ -13,7 +13,7 @@ public class CameraDevice
 
 public class TrackableBehaviour : MonoBehaviour
 {
-    public enum Status { UNKNOWN, UNDEFINED, NOT_FOUND, DETECTED, TRACKED, EXTENDED_TRACKED }
+    public enum Status { UNKNOWN, NOT_FOUND, DETECTED, TRACKED }
 }
 
 public class VirtualButtonBehaviour : MonoBehaviour
