@@ -11,13 +11,13 @@ public class se
     }
     public static void moveSound(GameObject g)
     {
-        AudioClip clip = Resources.Load("sound/btn") as AudioClip;
+        AudioClip clip = Resources.Load("sound/move") as AudioClip;
         g.audio.PlayOneShot(clip);
     }
 
     public static void btnSound(GameObject g)
     {
-        AudioClip clip = Resources.Load("sound/move") as AudioClip;
+        AudioClip clip = Resources.Load("sound/btn") as AudioClip;
         g.audio.PlayOneShot(clip);
     }
 
