@@ -155,4 +155,19 @@ public class AlbumTests : Play
         Assert.False(GameObject.Find("GameController").GetComponent<GameController>().turn1p);
         Assert.Null(GameObject.Find("photoPreview"));
     }
+
+    [Theory]
+    [InlineData("02_test")]
+    [InlineData("02_game")]
+    public void PortraitPhotoKeepsItsShapeInThePreview(string scene)
+    {
+        common.photo_filename = dataDir + "/portrait.png";
+        Directory.CreateDirectory(dataDir);
+        File.WriteAllBytes(common.photo_filename, new Texture2D(3, 5).EncodeToPNG());
+        common.scene_from = common.SCENE_PHOTOFRAME;
+        GameController.fromPhoto = global::GameTest.fromPhoto = true;
+        Start(scene, "wait 1");
+        Vector3 size = GameObject.Find("photoPreview").transform.localScale;
+        Assert.Equal(3f / 5f, size.x / size.z, 3);
+    }
 }

@@ -57,7 +57,11 @@ public class BoardTests : Play
     [Fact]
     public void SwipeUpThrowsAndThePieceWalksTheResult()
     {
-        Start("02_dice", "swipe 400 400 400 100", "wait 310");
+        Start("02_dice", "swipe 400 400 400 100", "wait 60");
+        Assert.InRange(GameObject.Find("obj").transform.localEulerAngles.x, 270f, 360f);
+        Do("wait 180");
+        Assert.InRange(GameObject.Find("obj").transform.localEulerAngles.x, 0.1f, 90f);
+        Do("wait 70");
         int n = common.dice_no;
         Assert.Equal(n, ResultNumber());
         Assert.Contains(host.Lines, l => l.StartsWith("sound sound/dice" + n + "_"));

@@ -324,7 +324,7 @@ public class GameController : MonoBehaviour {
 		orderMc.y = h - orderMc.height;
 		orderMc.x = -2;
 		
-		quitBtnMc = new MovieClip("swf/Goal.swf:QuitBtn");
+		if (quitBtnMc == null) quitBtnMc = new MovieClip("swf/Goal.swf:QuitBtn");
 		common.setScale(quitBtnMc);
 		stage.addChild(quitBtnMc);
 		quitBtnMc.addEventListener(MouseEvent.CLICK, onClickQuitBtnMc);
@@ -437,9 +437,9 @@ public class GameController : MonoBehaviour {
 			posB.z = 180;
 			player1.transform.position = posB;
 			
-			Vector3 posW = player2.transform.position;
+			Vector3 posW = map[csPlayer2.mapLevel].transform.position;
 			posW.x += 0.6f;
-			posW.z += 50;
+			posW.z = 180 + 50;
 			player2.transform.position = posW;
 		} else {
 			player2.transform.localScale = new Vector3(0.6F, 0.6F, 0.6F);
@@ -449,9 +449,9 @@ public class GameController : MonoBehaviour {
 			posW.z = 180;
 			player2.transform.position = posW;
 			
-			Vector3 posB = player1.transform.position;
+			Vector3 posB = map[csPlayer1.mapLevel].transform.position;
 			posB.x += 0.6f;
-			posB.z += 10;
+			posB.z = 180 + 10;
 			player1.transform.position = posB;
 		}
 	}
@@ -1199,8 +1199,9 @@ public class GameController : MonoBehaviour {
 			
 			MonoBehaviour.print(photoPreviewTex.width + "/" + photoPreviewTex.height);
 			
-			// The preview depth is sized to the photo's aspect ratio, capped by both limits.
-			// Example: a 640x480 photo gives a = 0.285 and b = 0.293, so c = 0.285.
+			// The preview is sized to the photo's aspect ratio: a is the depth a 0.38-wide preview
+			// needs, b the width a 0.22-deep one needs, and the smaller is used.
+			// Example: a 640x480 photo gives a = 0.285 and b = 0.293, so c = 0.285 is the depth.
 			float a = 0.38f * photoPreviewTex.height / photoPreviewTex.width;
 			float b = 0.22f * photoPreviewTex.width / photoPreviewTex.height;
 			
@@ -1208,7 +1209,7 @@ public class GameController : MonoBehaviour {
 			Vector3 pos = mainCamera.transform.position;
 			pos.z = c;
 			
-			photoPreview.transform.localScale = new Vector3(0.38f, 1, c);
+			photoPreview.transform.localScale = a > b ? new Vector3(c, 1, 0.22f) : new Vector3(0.38f, 1, c);
 			photoPreview.renderer.material.mainTexture = photoPreviewTex;
 			// The filename is cleared once it is used so that a later visit does not show the same
 			// photo again.

@@ -594,8 +594,9 @@ public class GameTest : MonoBehaviour {
 			print(photoPreviewTex.width + "/" + photoPreviewTex.height);
 			
 			// Fits the photo preview to the texture's aspect ratio. yosoH is the height a 3.8-wide
-			// quad needs; yosoW is the width a 2.4-high quad needs. The smaller one is used as the
-			// z scale, so a 1920x1080 photo gives yosoH 2.14 and yosoW 4.27, and 2.14 is used.
+			// quad needs; yosoW is the width a 2.4-high quad needs. The smaller one is used, so a
+			// 1920x1080 photo gives yosoH 2.14 and yosoW 4.27 and a 3.8 x 2.14 quad, and a
+			// 1080x1920 photo gives yosoH 6.76 and yosoW 1.35 and a 1.35 x 2.4 quad.
 			float yosoH = 3.8f * photoPreviewTex.height / photoPreviewTex.width;
 			float yosoW = 2.4f * photoPreviewTex.width / photoPreviewTex.height;
 			
@@ -603,7 +604,7 @@ public class GameTest : MonoBehaviour {
 			float seikakuSize = yosoH > yosoW ? yosoW : yosoH;
 			
 			//サイズ調整
-			photoPreview.transform.localScale = new Vector3(3.8f, 1, seikakuSize);	
+			photoPreview.transform.localScale = yosoH > yosoW ? new Vector3(seikakuSize, 1, 2.4f) : new Vector3(3.8f, 1, seikakuSize);	
 			photoPreview.renderer.material.mainTexture = photoPreviewTex;
 			
 			// Cleared after it is read, so a later SpecialPhoto screen does not show the same file

@@ -46,6 +46,7 @@ public class GameUI : MonoBehaviour {
 		} else {
 			//何もしない
 		}
+		bg.transform.position = pos;
 	}
 	
 	void setFace () {

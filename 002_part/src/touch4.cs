@@ -233,9 +233,10 @@ public class touch4 : MonoBehaviour {
 		Vector3 pos = obj.transform.position; 
 		float dx = pos.z-lastPos.z;
 		float dy = pos.y-lastPos.y;
-		// Pitch comes from the slope in the z-y plane, measured against lastPos.
+		// Pitch comes from the slope in the z-y plane since the last update.
 		float ra = Mathf.Atan2(dy,dx);
 		obj.transform.localEulerAngles = new Vector3(-ra/Mathf.PI*180,0,0);
+		lastPos = pos;
 		
 		if (obj.transform.position.z > 380) {
 			addBalloon();
