@@ -58,8 +58,8 @@ public class PhotoFrame : MonoBehaviour
 		Vector3 scale = frame.transform.localScale;
 		print(scale);
 		scale *= r3;
-		print(scale);
-		frame.transform.localScale = scale;		
+		print(scale);		
+		frame.transform.localScale = scale;
 	}
 	
 	private void onClickPhotoBtn(pumpkin.events.CEvent e)
