@@ -10,11 +10,6 @@ public class CallJavaCode : MonoBehaviour
 
     public static CallJavaCode m;
 
-
-    public CallJavaCode()
-    {
-    }
-
     // Use this for initialization
     void Start()
     {
@@ -29,9 +24,7 @@ public class CallJavaCode : MonoBehaviour
         // mismatch shows up as a Java exception when the call runs, not at compile time.
         AndroidJavaClass cls = new AndroidJavaClass("jp.co.fennovia.talrinia.MainActivity");
         AndroidJavaObject context = cls.GetStatic<AndroidJavaObject>("mMainActivity");
-        string str = context.Call<string>("getFileName");
-
-        return str;
+        return context.Call<string>("getFileName");
     }
 
     public void updateGallery(string filename)

@@ -178,11 +178,8 @@ public class GameController : MonoBehaviour {
 			}
 		}
 
-		int W = Screen.width;
-        int H = Screen.height;
-
-        float ws = (float)W / defW;
-        float hs = (float)H / defH;
+        float ws = (float)w / defW;
+        float hs = (float)h / defH;
 
         // The smaller of the width and height ratios is used so the 800x480 design fits inside the
         // screen. Example: 1280x720 gives 1.6 and 1.5, so the scale is 1.5.
@@ -307,7 +304,7 @@ public class GameController : MonoBehaviour {
 	// 描画系追加
 	private void addGameUI() {		
 		if (mapBtnMc == null) {
-			mapBtnMc = new MovieClip("swf/Goal.swf:ImakokoBtn");;
+			mapBtnMc = new MovieClip("swf/Goal.swf:ImakokoBtn");
 		}
 		mapBtnMc.addEventListener(MouseEvent.CLICK, onClickMapBtn);
 		mapBtnMc.stop();
@@ -352,9 +349,6 @@ public class GameController : MonoBehaviour {
 	
 	// ワールドマップ追加
 	private void addWorldMap() {
-		float marginX = (Screen.width - common.defW * sc) / 2;
-        float marginY = (Screen.height - common.defH * sc) / 2;
-		
 		worldMapMc = new MovieClip("swf/Parts.swf:WorldMap");
 		worldMapMc.stop();
 		stage.addChild(worldMapMc);
@@ -1195,9 +1189,9 @@ public class GameController : MonoBehaviour {
 			// 写真global変数からテクスチャーを取得
 			photoPreviewTex = user.getTexture(common.photo_filename);
 			
-			MonoBehaviour.print(common.photo_filename);
+			print(common.photo_filename);
 			
-			MonoBehaviour.print(photoPreviewTex.width + "/" + photoPreviewTex.height);
+			print(photoPreviewTex.width + "/" + photoPreviewTex.height);
 			
 			// The preview is sized to the photo's aspect ratio: a is the depth a 0.38-wide preview
 			// needs, b the width a 0.22-deep one needs, and the smaller is used.
@@ -1206,8 +1200,6 @@ public class GameController : MonoBehaviour {
 			float b = 0.22f * photoPreviewTex.width / photoPreviewTex.height;
 			
 			float c = a > b ? b : a;
-			Vector3 pos = mainCamera.transform.position;
-			pos.z = c;
 			
 			photoPreview.transform.localScale = a > b ? new Vector3(c, 1, 0.22f) : new Vector3(0.38f, 1, c);
 			photoPreview.renderer.material.mainTexture = photoPreviewTex;
@@ -1415,7 +1407,7 @@ public class GameController : MonoBehaviour {
 		
 		se.btnSound(this.gameObject);
 		
-		MonoBehaviour.print("onClickTakePhotoBtn");
+		print("onClickTakePhotoBtn");
 		
 		saveData();
 		

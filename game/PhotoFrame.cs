@@ -52,8 +52,8 @@ public class PhotoFrame : MonoBehaviour
 		frameTex = (Texture2D)Resources.Load("frame/frame_L_" + filename);
 		frame.renderer.material.mainTexture = frameTex;
 		
-		float r1 = (float)Screen.width / (float)common.defW;
-		float r2 = (float)Screen.height / (float)common.defH;
+		float r1 = (float)Screen.width / common.defW;
+		float r2 = (float)Screen.height / common.defH;
 		float r3 = r1 < r2 ? r2 : r1;
 		Vector3 scale = frame.transform.localScale;
 		print(scale);

@@ -56,9 +56,8 @@ public class Player : MonoBehaviour {
 		MovieClipBehaviour mcb2=plane.GetComponent<MovieClipBehaviour>();
 		mcb2.movieClip.gotoAndStop(planeNo);
 		
-		int t=mapLevel;
 		// Squares below 9 or from 27 upward face direction 0, squares 9 to 26 face direction 1.
-		if((t<9||27<=t)){
+		if(mapLevel<9||27<=mapLevel){
 			setDirection(0);
 		}else{
 			setDirection(1);

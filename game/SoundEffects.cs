@@ -6,9 +6,6 @@ using UnityEngine;
 /// </summary>
 public class se
 {
-    public se()
-    {
-    }
     public static void moveSound(GameObject g)
     {
         AudioClip clip = Resources.Load("sound/move") as AudioClip;

@@ -176,8 +176,7 @@ public class UserPhoto : MonoBehaviour {
 		// Nothing is written if no face texture has been built yet.
 		if(dst == null) return;
 		
-		string res = string.Empty;
-		res = toPng(dst);
+		string res = toPng(dst);
 	
 		// The PNG bytes are already on disk at this point, so the texture can be freed.
 		Destroy(dst);

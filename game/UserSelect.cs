@@ -424,7 +424,7 @@ public class UserSelect : MonoBehaviour {
 		int cnt = 0;
 		
 		for(int i = 0; i < common.MAX_USER_NUM; i ++) {
-			MovieClip mc = (MovieClip)mcSelectBtnList[i];
+			MovieClip mc = mcSelectBtnList[i];
 			
 			if(selectList[0] == i + 1 || selectList[1] == i + 1) {
 				cnt ++;

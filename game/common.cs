@@ -7,9 +7,6 @@ using pumpkin.display;
 /// </summary>
 public class common
 {
-    public common()
-    {
-    }
     public static int defW = 800;
     public static int defH = 480;
 

@@ -234,8 +234,7 @@ public class touch2 : MonoBehaviour {
 		hideResult();
 
 		for (int i = 0; i < balloonList.Length; i ++) {
-			GameObject obj2 = balloonList[i];
-			Destroy(obj2);
+			Destroy(balloonList[i]);
 		}
 
 		balloonCount = 0;

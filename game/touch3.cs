@@ -239,8 +239,7 @@ public class touch3 : MonoBehaviour {
 		hideResult();
 
 		for (int i = 0; i < balloonList.Length; i ++) {
-			GameObject obj2 = balloonList[i];
-			Destroy(obj2);
+			Destroy(balloonList[i]);
 		}
 
 		balloonCount = 0;

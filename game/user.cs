@@ -7,9 +7,6 @@ using System.IO;
 /// </summary>
 public class user
 {
-    public user()
-    {
-    }
     public int no;
     public string username = string.Empty;
 

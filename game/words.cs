@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class words : MonoBehaviour
 {
-    public words()
-    {
-    }
     /// <summary>
     /// Hiragana, including small and voiced forms, plus the long-vowel mark.
     /// </summary>
