@@ -651,13 +651,13 @@ public class GameController : MonoBehaviour {
 		
 		initBtn(mcNextBtn);
 		
-		int style;
+		int country;
 		if (turn1p) {
-			style = MapConverter.countryNo(csPlayer1.mapLevel);
-			u1.addCountry(style);	
+			country = MapConverter.countryNo(csPlayer1.mapLevel);
+			u1.addCountry(country);	
 		} else {
-			style = MapConverter.countryNo(csPlayer2.mapLevel);
-			u2.addCountry(style);	
+			country = MapConverter.countryNo(csPlayer2.mapLevel);
+			u2.addCountry(country);	
 		}
 		
 	}
@@ -680,16 +680,16 @@ public class GameController : MonoBehaviour {
 			showSpecialGetFrame();
 		} else if (komaTag == "try") {
 			
-			int status;
+			int mapLevel;
 			if (turn1p) {
-				status = csPlayer1.mapLevel;
+				mapLevel = csPlayer1.mapLevel;
 			} else {
-				status = csPlayer2.mapLevel;
+				mapLevel = csPlayer2.mapLevel;
 			}
 			
 			// Squares 5, 14 and 21 run the word challenge; every other "try" square runs the food
 			// challenge.
-			if (status == 5 || status == 14 || status == 21) {
+			if (mapLevel == 5 || mapLevel == 14 || mapLevel == 21) {
 				showCharengeWordTitle();
 			} else {
 				showCharengeFoodTitle();
@@ -723,7 +723,7 @@ public class GameController : MonoBehaviour {
 		se.btnSound(this.gameObject);
 		mcNextBtn.gotoAndStop(1);
 		removeHatenaInfo();
-		bockToStart();
+		backToStart();
 	}
 	
 	private void removeHatenaInfo() {
@@ -935,18 +935,18 @@ public class GameController : MonoBehaviour {
 		stage.addChild(mcGame);
 			
 			
-		int no, no2;
+		int no, scoreNo;
 		if (turn1p) {
 			no = MapConverter.challengeNo(csPlayer1.mapLevel);
-			no2 = MapConverter.scoreNo(csPlayer1.mapLevel);
+			scoreNo = MapConverter.scoreNo(csPlayer1.mapLevel);
 		} else {
 			no = MapConverter.challengeNo(csPlayer2.mapLevel);
-			no2 = MapConverter.scoreNo(csPlayer2.mapLevel);
+			scoreNo = MapConverter.scoreNo(csPlayer2.mapLevel);
 		}
 		
 		mcGame.gotoAndStop(1);
 		
-		showCharengeScore(no2);
+		showCharengeScore(scoreNo);
 		
 		foodNum = 0;
 		
@@ -1337,7 +1337,7 @@ public class GameController : MonoBehaviour {
 		}
 	}
 	
-	private void bockToStart() {
+	private void backToStart() {
 		if (turn1p) {
 			csPlayer1.mapLevel = 0;
 			player1.SendMessage("backToStart");

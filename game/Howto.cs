@@ -19,7 +19,7 @@ public class Howto : MonoBehaviour
 		
 		stage = MovieClipOverlayCameraBehaviour.instance.stage;
 
-		showHowto01();
+		showHowto();
 	}
 
 	void Update()
@@ -104,7 +104,7 @@ public class Howto : MonoBehaviour
 		// The old page is removed before the next is built, so only one page is on the stage.
 		hideMain();
 		pageNo++;
-		showHowto01();
+		showHowto();
 	}
 	
 	private void onClickLeftBtn(CEvent e)
@@ -112,11 +112,11 @@ public class Howto : MonoBehaviour
 		se.btnSound(gameObject);
 		hideMain();
 		pageNo--;
-		showHowto01();
+		showHowto();
 	}
 
 
-	private void showHowto01()
+	private void showHowto()
 	{
 		// Page numbers are joined after "0", so they must stay single digits.
 		mcMain = new MovieClip("swf/howto.swf:Howto0" + pageNo);

@@ -250,38 +250,38 @@ public class Passport : MonoBehaviour
 		}
 		if (Mathf.Abs(touchStartPos.x - pos.x) > 0.1f)
 		{
-			float yy = pos.x - touchStartPos.x;
+			float dx = pos.x - touchStartPos.x;
 			// Turns drag distance into rotation at 0.4 degrees per pixel; for example, a 200-pixel
 			// leftward drag gives 80 degrees.
-			float num = -yy * 0.4f;
+			float angle = -dx * 0.4f;
 			
 		
 			if(pageUp)	{
 				// A forward turn is held between 1 and 179 degrees so it never lies flat at either
 				// end.
-				if (num < 1)
+				if (angle < 1)
 				{
 					//init
-					num = 1;				
+					angle = 1;				
 				}
-				else if (num > 179)
+				else if (angle > 179)
 				{
 					//finish
-					num = 179;
+					angle = 179;
 				}
 			}
 			else {
 				// A back turn uses negative angles from -2 to -178, so localEulerAngles reads them
 				// as 358 down to 182.
-				if (num > -2)
+				if (angle > -2)
 				{
 					//init
-					num = -2;				
+					angle = -2;				
 				}
-				else if (num < -178)
+				else if (angle < -178)
 				{
 					//finish
-					num = -178;
+					angle = -178;
 				}
 				
 				// Going back from page 3 shows page 1, so the profile name and picture have to
@@ -292,7 +292,7 @@ public class Passport : MonoBehaviour
 				}
 			}
 			
-			page.transform.localEulerAngles = new Vector3(page.transform.localEulerAngles.x, num, page.transform.localEulerAngles.z);
+			page.transform.localEulerAngles = new Vector3(page.transform.localEulerAngles.x, angle, page.transform.localEulerAngles.z);
 			checkPageRot();
 		}
 	}

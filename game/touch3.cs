@@ -194,10 +194,10 @@ public class touch3 : MonoBehaviour {
 			float x = Mathf.Cos(a)*r;
 			float y = Mathf.Sin(a)*r;
 			cPos += new Vector3(x,y,Random.Range(0.0f,100.0f));
-			GameObject obj2 = Instantiate(balloonPrefab,cPos,Quaternion.identity) as GameObject;
+			GameObject balloon = Instantiate(balloonPrefab,cPos,Quaternion.identity) as GameObject;
 			float s = Random.Range(3.0f,8.0f);
-			obj2.transform.localScale = Vector3.one * s;
-			balloonList[balloonCount] = obj2;
+			balloon.transform.localScale = Vector3.one * s;
+			balloonList[balloonCount] = balloon;
 			balloonCount ++;
 		}
 	}
