@@ -146,7 +146,7 @@ public class GameController : MonoBehaviour {
 		csThumnail2 = thumnail2.GetComponent<Thumnail>();
 		
 		// マップ取得
-		for (int i = 0; i < 35; i++) {
+		for (int i = 0; i < map.Length; i++) {
 			map[i] = GameObject.Find("map/Koma" + i);
 			map_front[i] = GameObject.Find("map/Koma" + i + "_f");
 			// マップ埋め。埋め立て地だらけ。

@@ -32,7 +32,7 @@ public class GameUI : MonoBehaviour {
 		
 		//表示座標の補正
 		float screenHeight = Screen.height;
-		float stageHeight = 480;
+		float stageHeight = common.defH;
 		// Scale factor of the real screen height against a 480-pixel stage, e.g. 960 / 480 = 2.
 		float hosei = screenHeight / stageHeight;
 	

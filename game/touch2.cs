@@ -174,7 +174,7 @@ public class touch2 : MonoBehaviour {
 	void addBalloon () {
 
 		// The array holds 100 balloons. Once it is full, no more are added until reset().
-		if (balloonCount == 100) return;
+		if (balloonCount == balloonList.Length) return;
 
 		addBalloonC ++;
 		// Only every fourth call spawns a balloon.

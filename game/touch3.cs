@@ -181,7 +181,7 @@ public class touch3 : MonoBehaviour {
 	void addBalloon () {
 
 		// The array caps balloons at 100 until reset().
-		if (balloonCount == 100) return;
+		if (balloonCount == balloonList.Length) return;
 
 		addBalloonC ++;
 		if (addBalloonC > 3) {

@@ -110,7 +110,7 @@ public class touch4 : MonoBehaviour {
 
 	void addBalloon () {
 
-		if (balloonCount == 100) return;
+		if (balloonCount == balloonList.Length) return;
 
 		addBalloonC ++;
 		if (addBalloonC > 3) {
