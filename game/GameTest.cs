@@ -95,7 +95,7 @@ public class GameTest : MonoBehaviour {
 			
 			if (GUI.Button(new Rect(300*sc, 50*sc, 100*sc, 100*sc), "top")) {
 	
-				//infoTest.html#005 トップに戻るボタン
+				//トップに戻るボタン
 				Application.LoadLevel(common.SCENE_TOP);
 							
 			}
@@ -118,7 +118,7 @@ public class GameTest : MonoBehaviour {
 		common.setScale(mcInfo);
 		
 		MovieClip main = (MovieClip)mcInfo.getChildByName("main");
-		//infoTest.html#024国情報graphicタイトルをmainMcと同期
+		//国情報graphicタイトルをmainMcと同期
 		main.gotoAndStop(countryNo);
 		stage.addChild(mcInfo);
 		
@@ -143,7 +143,7 @@ public class GameTest : MonoBehaviour {
 		mcNextBtn.gotoAndStop(1);
 		
 		hideInfo();
-		//infoTest.html#007 国情報ポップアップ　分岐
+		//国情報ポップアップ　分岐
 		showSpecialGetFrame();
 		
 	}
@@ -158,9 +158,9 @@ public class GameTest : MonoBehaviour {
 	}
 	
 	//----------------------------//
-	//#4 不正解の場合 ワードゲーム
+	//不正解の場合 ワードゲーム
 	
-	//#4 不正解の場合 1を表示
+	//不正解の場合 1を表示
 	private void showCharengeWordTitle(){
 	
 		mcInfo = new MovieClip("swf/sugoroku.swf:CharengeWordTitle");
@@ -175,7 +175,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#4 不正解の場合 ワードゲームタイトルを消去
+	//不正解の場合 ワードゲームタイトルを消去
 	private void hideCharengeWordTitle(){
 	
 		stage.removeChild(mcInfo);
@@ -183,7 +183,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#4 不正解の場合 ワードゲームタイトル：次へボタンクリック
+	//不正解の場合 ワードゲームタイトル：次へボタンクリック
 	private void onClickCharengeWordTitleNextBtn(CEvent e){
 	
 		mcNextBtn.gotoAndStop(1);
@@ -193,7 +193,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#4 不正解の場合 ワードゲーム 3
+	//不正解の場合 ワードゲーム 3
 	private void showCharengeWordStart(){
 	
 		mcInfo = new MovieClip("swf/sugoroku.swf:CharengeWordStart");
@@ -208,7 +208,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#4 不正解の場合 ワードゲーム 3：次へボタンクリック
+	//不正解の場合 ワードゲーム 3：次へボタンクリック
 	private void onClickCharengeWordStartNextBtn(CEvent e){
 	
 		mcNextBtn.gotoAndStop(1);
@@ -218,7 +218,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#4 不正解の場合 ワードゲーム 3
+	//不正解の場合 ワードゲーム 3
 	private void hideCharengeWordStart(){
 	
 		stage.removeChild(mcInfo);
@@ -226,13 +226,13 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#4 不正解の場合 ワードゲーム 4
+	//不正解の場合 ワードゲーム 4
 	private void showCharengeWordGame(){
 	
 		mcInfo = new MovieClip("swf/sugoroku.swf:CharengeWordGame");
 		common.setScale(mcInfo);
 		
-		//#4 不正解の場合 ワードゲーム 4 タイマー初期化
+		//不正解の場合 ワードゲーム 4 タイマー初期化
 		MovieClip mc = (MovieClip)mcInfo.getChildByName("timer");
 		// The timer is set to frame 1 before the clip is added, so it does not show another frame
 		// when the game appears.
@@ -248,7 +248,7 @@ public class GameTest : MonoBehaviour {
 		mcNextBtn.addEventListener(MouseEvent.MOUSE_DOWN, onDownInfoNextBtn);
 		
 		
-		//#4 不正解の場合 ワードゲーム 4 タイマー開始
+		//不正解の場合 ワードゲーム 4 タイマー開始
 		startTime = Time.time;
 		flagTimer = true;
 	}
@@ -276,7 +276,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#4 不正解の場合 ワードゲーム 4 削除
+	//不正解の場合 ワードゲーム 4 削除
 	private void hideCharengeWordGame(){
 	
 		stage.removeChild(mcInfo);
@@ -284,7 +284,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#4 不正解の場合 ワードゲーム 4 ワードゲーム次へボタン
+	//不正解の場合 ワードゲーム 4 ワードゲーム次へボタン
 	private void onClickCharengeWordGameNextBtn(CEvent e){
 	
 		// Stops the timer before the game clip is removed, so updateTimer does not run on the next
@@ -299,9 +299,9 @@ public class GameTest : MonoBehaviour {
 	}
 	
 	//----------------------------//
-	//#5 不正解の場合 食べ物ゲーム
+	//不正解の場合 食べ物ゲーム
 	
-	//#5 不正解の場合 食べ物ゲームタイトル 1
+	//不正解の場合 食べ物ゲームタイトル 1
 	private void showCharengeFoodTitle(){
 	
 		mcInfo = new MovieClip("swf/sugoroku.swf:CharengeFoodTitle");
@@ -316,7 +316,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#5 不正解の場合 食べ物ゲームタイトル 1
+	//不正解の場合 食べ物ゲームタイトル 1
 	private void hideCharengeFoodTitle(){
 	
 		stage.removeChild(mcInfo);
@@ -324,7 +324,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#5 不正解の場合 食べ物ゲームタイトル 1：次へボタンクリック
+	//不正解の場合 食べ物ゲームタイトル 1：次へボタンクリック
 	private void onClickCharengeFoodTitleNextBtn(CEvent e){
 	
 		mcNextBtn.gotoAndStop(1);
@@ -334,7 +334,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#5 不正解の場合 食べ物ゲーム 3
+	//不正解の場合 食べ物ゲーム 3
 	private void showCharengeFoodStart(){
 	
 		mcInfo = new MovieClip("swf/sugoroku.swf:CharengeFoodStart");
@@ -349,7 +349,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#5 不正解の場合 食べ物ゲーム 3：次へボタンクリック
+	//不正解の場合 食べ物ゲーム 3：次へボタンクリック
 	private void onClickCharengeFoodStartNextBtn(CEvent e){
 	
 		mcNextBtn.gotoAndStop(1);
@@ -359,7 +359,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#5 不正解の場合 食べ物ゲーム 3
+	//不正解の場合 食べ物ゲーム 3
 	private void hideCharengeFoodStart(){
 	
 		stage.removeChild(mcInfo);
@@ -367,7 +367,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#5 不正解の場合 食べ物ゲーム 4
+	//不正解の場合 食べ物ゲーム 4
 	private void showCharengeFoodGame(){
 	
 		mcInfo = new MovieClip("swf/sugoroku.swf:CharengeFoodGame");
@@ -413,7 +413,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#5 不正解の場合 食べ物ゲーム 4 削除
+	//不正解の場合 食べ物ゲーム 4 削除
 	private void hideCharengeFoodGame(){
 	
 		stage.removeChild(mcInfo);
@@ -441,7 +441,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#5 不正解の場合 正解画面
+	//不正解の場合 正解画面
 	private void showCharengeGood(){
 	
 		mcInfo = new MovieClip("swf/sugoroku.swf:CharengeGood");
@@ -456,7 +456,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#5 不正解の場合 正解画面
+	//不正解の場合 正解画面
 	private void hideCharengeGood(){
 	
 		stage.removeChild(mcInfo);
@@ -464,7 +464,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#5 不正解の場合 正解：次へボタンクリック
+	//不正解の場合 正解：次へボタンクリック
 	private void onClickCharengeGoodNextBtn(CEvent e){
 	
 		mcNextBtn.gotoAndStop(1);
@@ -473,7 +473,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#5 不正解の場合 不正解画面
+	//不正解の場合 不正解画面
 	private void showCharengeBad(){
 	
 		mcInfo = new MovieClip("swf/sugoroku.swf:CharengeBad");
@@ -488,7 +488,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#5 不正解の場合 不正解画面
+	//不正解の場合 不正解画面
 	private void hideCharengeBad(){
 	
 		stage.removeChild(mcInfo);
@@ -496,7 +496,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//#5 不正解の場合 不正解：次へボタンクリック
+	//不正解の場合 不正解：次へボタンクリック
 	private void onClickCharengeBadNextBtn(CEvent e){
 	
 		mcNextBtn.gotoAndStop(1);
@@ -506,9 +506,9 @@ public class GameTest : MonoBehaviour {
 	}
 	
 	//----------------------------//
-	//100 終了：賞の獲得画面
+	//終了：賞の獲得画面
 	
-	//100 終了：賞の獲得画面表示
+	//終了：賞の獲得画面表示
 	private void showSpecialGetFrame(){
 	
 		mcInfo = new MovieClip("swf/sugoroku.swf:SpecialGetFrame");
@@ -529,7 +529,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//100 終了：賞の獲得画面表示
+	//終了：賞の獲得画面表示
 	private void hideSpecialGetFrame(){
 	
 		stage.removeChild(mcInfo);
@@ -560,7 +560,7 @@ public class GameTest : MonoBehaviour {
 		Application.LoadLevel(common.SCENE_PHOTOFRAME);
 	}
 	
-	//100 終了：賞の獲得画面 次へボタンクリック
+	//終了：賞の獲得画面 次へボタンクリック
 	private void onClickSpecialGetFrameNextBtn(CEvent e){
 	
 		mcNextBtn.gotoAndStop(1);
@@ -635,7 +635,7 @@ public class GameTest : MonoBehaviour {
 	}
 	
 	//----------------------------//
-	//10 おやすみ（不正解）
+	//おやすみ（不正解）
 	private void showBadYasumi(){
 	
 		mcInfo = new MovieClip("swf/sugoroku.swf:BadYasumi");
@@ -650,7 +650,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//10 おやすみ（不正解）
+	//おやすみ（不正解）
 	private void hideBadYasumi(){
 	
 		stage.removeChild(mcInfo);
@@ -658,7 +658,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//10 おやすみ（不正解）次へボタンクリック
+	//おやすみ（不正解）次へボタンクリック
 	private void onClickBadYasumiNextBtn(CEvent e){
 	
 		mcNextBtn.gotoAndStop(1);
@@ -668,7 +668,7 @@ public class GameTest : MonoBehaviour {
 	}
 	
 	//----------------------------//
-	//11 映え（不正解）
+	//映え（不正解）
 	private void showBad01(){
 	
 		mcInfo = new MovieClip("swf/sugoroku.swf:Bad01");
@@ -683,7 +683,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//11 映え（不正解）
+	//映え（不正解）
 	private void hideBad01(){
 	
 		stage.removeChild(mcInfo);
@@ -691,7 +691,7 @@ public class GameTest : MonoBehaviour {
 		
 	}
 	
-	//11 映え（不正解）次へボタンクリック
+	//映え（不正解）次へボタンクリック
 	private void onClickBad01NextBtn(CEvent e){
 	
 		mcNextBtn.gotoAndStop(1);
